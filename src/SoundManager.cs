@@ -7,6 +7,9 @@ using UnityEngine;
 public class SoundManager : MonoBehaviour
 {
     public static SoundManager instance = null;
+
+    public enum UISfx { Confirm = 0, Back = 1, Tab = 2, MoreOption = 3, Move = 4 }
+
     private Transform tr;
     [SerializeField] private AudioSource musicSource;
     [SerializeField] private AudioSource ambienceSource;

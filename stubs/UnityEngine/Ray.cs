@@ -1,0 +1,17 @@
+// Stand-in for Unity's engine: UnityEngine.Ray.
+namespace UnityEngine
+{
+    public struct Ray
+    {
+        public Vector3 origin { get; }
+        public Vector3 direction { get; }
+
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            this.origin = origin;
+            this.direction = direction.normalized;
+        }
+
+        public Vector3 GetPoint(float distance) => origin + direction * distance;
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's engine: UnityEngine.RaycastHit2D.
+namespace UnityEngine
+{
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Transform transform => collider != null ? collider.transform : null;
+    }
+}

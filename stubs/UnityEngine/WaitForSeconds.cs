@@ -1,0 +1,10 @@
+// Stand-in for Unity's engine: UnityEngine.WaitForSeconds, a wait in scaled time.
+namespace UnityEngine
+{
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class GameMasterTests
+    {
+        private static GameMaster BuildGameMaster()
+        {
+            Engine.Reset();
+            GameMaster gm = null;
+            Engine.Build(() =>
+            {
+                GameObject root = new GameObject("GameMaster");
+                foreach (string child in new[] { "CPlayerStats", "APlayerStats", "QFP1Stats", "QFP2Stats" })
+                {
+                    GameObject stats = new GameObject(child);
+                    stats.transform.parent = root.transform;
+                    stats.AddComponent<CharacterStats>().health = 100;
+                }
+                GameObject fade = new GameObject("BlackFade");
+                fade.transform.parent = root.transform;
+                fade.AddComponent<SpriteRenderer>();
+                gm = root.AddComponent<GameMaster>();
+            });
+            return gm;
+        }
+
+        [Fact]
+        public void MakePurchaseTakesGoldOnlyWhenItCovers()
+        {
+            GameMaster gm = BuildGameMaster();
+            Assert.Equal(25, gm.gold);
+            Assert.False(gm.MakePurchase(26));
+            Assert.Equal(25, gm.gold);
+            Assert.True(gm.MakePurchase(25));
+            Assert.Equal(0, gm.gold);
+        }
+
+        [Fact]
+        public void FadeInGoesFromOpaqueToHiddenInAboutOneOverSpeedSeconds()
+        {
+            GameMaster gm = BuildGameMaster();
+            GameObject fade = gm.transform.Find("BlackFade").gameObject;
+            SpriteRenderer sr = fade.GetComponent<SpriteRenderer>();
+            gm.FadeIn(2f);
+            Assert.True(fade.activeSelf);
+            Assert.True(sr.color.a > 0.95f);
+            int frames = 0;
+            while (fade.activeSelf && frames < 200)
+            {
+                Engine.Step();
+                frames++;
+            }
+            Assert.False(fade.activeSelf);
+            Assert.Equal(0f, sr.color.a);
+            Assert.InRange(frames, 27, 33);
+        }
+    }
+}
