@@ -82,7 +82,8 @@ public class BattleInput : MonoBehaviour
         actionJoystick.gameObject.SetActive(false);
 
         // The controller choice is taken from the object's name. Any name other than "P1" or "P2"
-        // leaves controllerId at 0, so no branch in Update runs and the fighter ignores all input.
+        // leaves controllerId at 0, so no controller branch in Update runs and the fighter takes
+        // only touches.
         if(name == "P1")
         {
             controllerId = GameMaster.instance.qfP1Controller;
@@ -322,6 +323,47 @@ public class BattleInput : MonoBehaviour
                 jumpTouchDiff = Vector2.zero;
                 cMaster.SetPrefVelocity(jumpTouchDiff);
                 jumpID = -1;
+            }
+        }
+
+        // Touches that begin on the left half of the screen drive the jump joystick and those on
+        // the right half the action joystick; later phases go to the joystick that the finger
+        // claimed.
+        for (int i = 0; i < Input.touches.Length; i++)
+        {
+            touch = Input.GetTouch(i);
+            if (touch.phase == TouchPhase.Began)
+            {
+                if (touch.position.x < screenWidth * 0.5f)
+                {
+                    JumpJoystickBegan();
+                }
+                else
+                {
+                    ActionJoystickBegan();
+                }
+            }
+            else if (touch.phase == TouchPhase.Moved)
+            {
+                if (touch.fingerId == jumpID)
+                {
+                    JumpJoystickMoved();
+                }
+                else if (touch.fingerId == actionID)
+                {
+                    ActionJoystickMoved();
+                }
+            }
+            else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+            {
+                if (touch.fingerId == jumpID)
+                {
+                    JumpJoystickEnded();
+                }
+                else if (touch.fingerId == actionID)
+                {
+                    ActionJoystickEnded();
+                }
             }
         }
 

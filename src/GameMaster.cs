@@ -182,15 +182,31 @@ public class GameMaster : MonoBehaviour {
 
     }
 
+    /// <summary>
+    /// The reverse of FadeIn: the fade runs from transparent up to fully opaque and stays shown.
+    /// </summary>
     public void FadeOut( float _speed ) {
 
-
+        blackFade.SetActive( true );
+        fadeSpeed = _speed;
+        fadeTimer = 0.0f;
+        StartCoroutine( FadeOutEnum() );
 
     }
 
     IEnumerator FadeOutEnum() {
 
-        yield break;
+        while ( fadeTimer < 1.0f ) {
+
+            fadeTimer += fadeSpeed * Time.deltaTime;
+            if ( fadeTimer > 1.0f ) {
+                fadeTimer = 1.0f;
+            }
+            fadeClr.a = fadeTimer;
+            blackFadeSr.color = fadeClr;
+            yield return new WaitForEndOfFrame();
+
+        }
 
     }
 

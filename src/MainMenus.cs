@@ -478,6 +478,8 @@ public class MainMenus : MonoBehaviour
 
             mmGameModeBtnText[2].text = mmGameModeName[_leftGameMode];
             mmGameModeBtnIconSr[2].sprite = mmGameModeIconSprite[_leftGameMode];
+
+            mmGameModeDescText.text = mmGameModeDesc[mmGameModeSelected];
         }
     }
 
@@ -516,6 +518,8 @@ public class MainMenus : MonoBehaviour
 
             mmGameModeBtnText[2].text = mmGameModeName[_leftGameMode];
             mmGameModeBtnIconSr[2].sprite = mmGameModeIconSprite[_leftGameMode];
+
+            mmGameModeDescText.text = mmGameModeDesc[mmGameModeSelected];
         }
     }
 }

@@ -1083,13 +1083,15 @@ public class QuickFightMenus : MonoBehaviour {
 			
 			cmItemNameText.text=tmpName;
 			cmCharName.text=tmpName;
-			cmItemStatText.text="STR: 2 | END: 2";		
+			cmItemStatText.text="STR: "+ItemManager.instance.GetStrength(tmpRace)+" | END: "+ItemManager.instance.GetEndurance(tmpRace);		
 			
 			
-			// Name, race and head are written back together so the body sprites match the selected
-			// head.
+			// Name, race, its strength and endurance, and head are written back together so the
+			// body sprites and stats match the selected head.
 			cmCharacterStats.name=tmpName;			
 			cmCharacterStats.race=tmpRace;
+			cmCharacterStats.strength=ItemManager.instance.GetStrength(tmpRace);
+			cmCharacterStats.endurance=ItemManager.instance.GetEndurance(tmpRace);
 			cmCharacterStats.head=lastOption;
 			
 			cmCharacterSprites.UpdateBodySprites();

@@ -56,5 +56,27 @@ namespace Tests
             Assert.Equal(0f, sr.color.a);
             Assert.InRange(frames, 27, 33);
         }
+
+        [Fact]
+        public void FadeOutRaisesBlackFadeToOpaqueAndLeavesItShown()
+        {
+            GameMaster gm = BuildGameMaster();
+            GameObject fade = gm.transform.Find("BlackFade").gameObject;
+            SpriteRenderer sr = fade.GetComponent<SpriteRenderer>();
+            fade.SetActive(false);
+            gm.FadeOut(2f);
+            Assert.True(fade.activeSelf);
+            Assert.True(sr.color.a < 0.05f);
+            int frames = 0;
+            while (sr.color.a < 1f && frames < 200)
+            {
+                Engine.Step();
+                frames++;
+            }
+            Assert.InRange(frames, 27, 33);
+            Engine.Run(10);
+            Assert.True(fade.activeSelf);
+            Assert.Equal(1f, sr.color.a);
+        }
     }
 }
