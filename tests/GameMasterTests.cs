@@ -7,23 +7,8 @@ namespace Tests
     {
         private static GameMaster BuildGameMaster()
         {
-            Engine.Reset();
-            GameMaster gm = null;
-            Engine.Build(() =>
-            {
-                GameObject root = new GameObject("GameMaster");
-                foreach (string child in new[] { "CPlayerStats", "APlayerStats", "QFP1Stats", "QFP2Stats" })
-                {
-                    GameObject stats = new GameObject(child);
-                    stats.transform.parent = root.transform;
-                    stats.AddComponent<CharacterStats>().health = 100;
-                }
-                GameObject fade = new GameObject("BlackFade");
-                fade.transform.parent = root.transform;
-                fade.AddComponent<SpriteRenderer>();
-                gm = root.AddComponent<GameMaster>();
-            });
-            return gm;
+            Play.Start();
+            return GameMaster.instance;
         }
 
         [Fact]
