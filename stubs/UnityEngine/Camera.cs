@@ -9,7 +9,7 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
+        private const float nearClipPlane = 0.3f;
 
         private float aspect => (float)Screen.width / Screen.height;
         private float halfHeightAtOne => (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);

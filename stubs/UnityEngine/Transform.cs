@@ -36,8 +36,6 @@ namespace UnityEngine
         }
 
         public Transform root => parentTr == null ? this : parentTr.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public Vector3 position
         {
@@ -50,8 +48,6 @@ namespace UnityEngine
             get => parentTr == null ? localRotation : parentTr.rotation * localRotation;
             set => localRotation = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value;
         }
-
-        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
