@@ -29,30 +29,32 @@ namespace Host
             box.size = new Vector2(0.5f, 2f);
             box.offset = new Vector2(0f, 1f);
 
-            Make.Sr(t, "Torso", 0f, 1f).gameObject.AddComponent<Animator>();
+            // The prefab is drawn as a plain Roman (race 0, every body part 0).
+            ItemManager im = ItemManager.instance;
+            Make.Sr(t, "Torso", 0f, 1f, im.GetBodyPartSprite(0, 0, 0)).gameObject.AddComponent<Animator>();
             Make.Sr(t, "Torso/Armor");
             Make.Sr(t, "Torso/Gore");
             Make.Add<ParticleSystem>(t, "Torso/Bleeder");
-            Make.Sr(t, "Torso/Head", 0f, 0.5f);
+            Make.Sr(t, "Torso/Head", 0f, 0.5f, im.GetBodyPartSprite(0, 1, 0));
             Make.Sr(t, "Torso/Head/Helmet");
             Make.Sr(t, "Torso/Head/Gore");
-            Make.Sr(t, "Torso/UpperArmLeft", f * 0.1f, 0.35f);
-            Make.Sr(t, "Torso/UpperArmLeft/LowerArmLeft", f * 0.1f, -0.2f);
+            Make.Sr(t, "Torso/UpperArmLeft", f * 0.1f, 0.35f, im.GetBodyPartSprite(0, 2, 0));
+            Make.Sr(t, "Torso/UpperArmLeft/LowerArmLeft", f * 0.1f, -0.2f, im.GetBodyPartSprite(0, 3, 0));
             Make.Sr(t, "Torso/UpperArmLeft/LowerArmLeft/Gore");
             Make.Sr(t, "Torso/UpperArmLeft/LowerArmLeft/HandLeft", f * 0.05f, -0.15f);
             Make.Sr(t, "Torso/UpperArmLeft/LowerArmLeft/HandLeft/Shield");
-            Make.Sr(t, "Torso/UpperArmRight", f * -0.05f, 0.35f);
-            Make.Sr(t, "Torso/UpperArmRight/LowerArmRight", f * 0.15f, -0.2f);
+            Make.Sr(t, "Torso/UpperArmRight", f * -0.05f, 0.35f, im.GetBodyPartSprite(0, 2, 0));
+            Make.Sr(t, "Torso/UpperArmRight/LowerArmRight", f * 0.15f, -0.2f, im.GetBodyPartSprite(0, 3, 0));
             Make.Sr(t, "Torso/UpperArmRight/LowerArmRight/Gore");
             Make.Sr(t, "Torso/UpperArmRight/LowerArmRight/HandRight", f * 0.2f, -0.1f);
             SpriteRenderer weapon = Make.Sr(t, "Torso/UpperArmRight/LowerArmRight/HandRight/Weapon");
             weapon.transform.localRotation = Quaternion.Euler(0f, 0f, -90f * f);
             Make.Obj(weapon.transform, "WeaponTip", 0f, 0.75f);
             Make.Sr(weapon.transform, "WeaponTip/Gore");
-            Make.Sr(t, "Legs", 0f, 0.5f).gameObject.AddComponent<Animator>();
+            Make.Sr(t, "Legs", 0f, 0.5f, im.GetBodyPartSprite(0, 4, 0)).gameObject.AddComponent<Animator>();
             Make.Sr(t, "Legs/Pants");
             Make.Sr(t, "Legs/Gore");
-            Make.Sr(t, "Legs/Feet", 0f, -0.4f);
+            Make.Sr(t, "Legs/Feet", 0f, -0.4f, im.GetBodyPartSprite(0, 5, 0));
             Make.Sr(t, "Legs/Feet/Shoes");
             Make.Sr(t, "Legs/Feet/Gore");
             Make.Add<ParticleSystem>(t, "Duster");
@@ -65,7 +67,10 @@ namespace Host
 
             CharacterMaster master = root.AddComponent<CharacterMaster>();
             CharacterMotor motor = root.AddComponent<CharacterMotor>();
-            root.AddComponent<CharacterStats>();
+            CharacterStats stats = root.AddComponent<CharacterStats>();
+            stats.strength = im.GetStrength(0);
+            stats.endurance = im.GetEndurance(0);
+            stats.stamina = im.GetStamina(0);
             root.AddComponent<CharacterSprites>();
             CharacterGore gore = root.AddComponent<CharacterGore>();
             root.AddComponent<BattleInput>();

@@ -25,7 +25,8 @@ namespace Host
             Make.Sr(t, "PauseMenu/PMResumeBtn", -1.5f, 0f, new Sprite("btn_resume"));
             Make.Sr(t, "PauseMenu/PMBackBtn", 0f, 0f, new Sprite("btn_quit"));
             Make.Sr(t, "PauseMenu/PMRestartBtn", 1.5f, 0f, new Sprite("btn_restart"));
-            Make.Text(t, "PauseMenu/Desc", 0f, -0.8f);
+            // The description of PMResumeBtn, which QuickFightGameMode.Start highlights.
+            Make.Text(t, "PauseMenu/Desc", 0f, -0.8f).text = "Resume Fight";
             foreach ((string p, float x) in new[] { ("P1", 2.4f), ("P2", -2.4f) })
             {
                 Make.Sr(t, "PreFightMenu/" + p + "Controls", x, 0f, new Sprite("tut_panel"));

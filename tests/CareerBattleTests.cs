@@ -37,12 +37,15 @@ namespace Tests
             Assert.Equal(0, Play.Get<CharacterStats>("P1").health);
             Assert.Equal(100, gm.cPlayerStats.health);
 
-            // Forward to the shop, take the free offer, fight again with 40 health against a weakened enemy.
+            // Forward to the shop, take the free offer, fight again with 40 health against a weakened
+            // enemy that stands still while the player hops towards it.
             Play.Do("tap " + End + "Forward", "wait 1");
             Assert.Equal("CareerMenus", Engine.CurrentScene);
             gm.cPlayerStats.health = 40;
             Play.Do("tap CareerMenus/UpgradeSelect/Select", "wait 1");
             Play.Get<CharacterStats>("P2").health = 1;
+            Play.Get<BattleAI>("P2").enabled = false;
+            Play.Do("axis KBH2 -1");
             CharacterStats player = Play.Get<CharacterStats>("P1");
             FightToResults(true, 25, 50);
             Assert.InRange(player.health, 1, 40);
