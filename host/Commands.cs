@@ -83,8 +83,8 @@ namespace Host
                 TextMesh text = go.GetComponent<TextMesh>();
                 if (text != null) Console.WriteLine("  " + p + " " + Quote(text.text));
                 SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
-                if (sr != null && sr.enabled && (sr.sprite != null || !IsWhite(sr.color)))
-                    Console.WriteLine("  " + p + " [" + (sr.sprite != null ? sr.sprite.name : "-") + "]" + (IsWhite(sr.color) ? "" : " " + ColorText(sr.color)));
+                if (sr != null && sr.enabled && (sr.sprite != null || sr.color != Color.white))
+                    Console.WriteLine("  " + p + " [" + (sr.sprite != null ? sr.sprite.name : "-") + "]" + (sr.color == Color.white ? "" : " " + ColorText(sr.color)));
             }
         }
 
@@ -105,8 +105,6 @@ namespace Host
         public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
         public static string Quote(string s) => "\"" + (s ?? "").Replace("\n", "\\n") + "\"";
-
-        private static bool IsWhite(Color c) => c.r == 1f && c.g == 1f && c.b == 1f && c.a == 1f;
 
         private static string ColorText(Color c) =>
             "(" + string.Join(", ", new[] { c.r, c.g, c.b, c.a }.Select(v => v.ToString("0.##", CultureInfo.InvariantCulture))) + ")";

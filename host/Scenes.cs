@@ -93,8 +93,7 @@ namespace Host
                 Make.Obj(items, slot, slotX[i], 0f);
                 Make.Sr(items, slot + "/Item");
                 Make.Sr(items, slot + "/Item2");
-                foreach (string prop in new[] { "PropHead", "PropTorso", "PropArms", "PropLegs", "PropFeet" })
-                    Make.Sr(items, slot + "/SpriteProps/" + prop, 0f, 0f, new Sprite(prop.ToLowerInvariant()));
+                SpriteProps(items, slot + "/SpriteProps/");
             }
             Transform tabs = Make.Obj(t, "CustomizeMenu/CMSideTabs", 0.34f, 0f).transform;
             string[] icons = { "IconHead", "IconHelmet", "IconArmor", "IconWeapon", "IconShield", "IconGloves", "IconPants", "IconShoes" };
@@ -163,14 +162,20 @@ namespace Host
                 Make.Text(b, "Price", 0f, -1f);
                 Make.Sr(b, "Sprite");
                 Make.Sr(b, "Sprite2");
-                foreach (string prop in new[] { "PropHead", "PropTorso", "PropArms", "PropLegs", "PropFeet" })
-                    Make.Sr(b, "SpriteProps/" + prop, 0f, 0f, new Sprite(prop.ToLowerInvariant()));
+                SpriteProps(b, "SpriteProps/");
             }
 
             CareerMenus menus = t.gameObject.AddComponent<CareerMenus>();
             Inspector.Set(menus, "cTitleSprite", new[] { new Sprite("title_choose"), new Sprite("title_shop"), new Sprite("title_info") });
             Inspector.Set(menus, "cBtnSprite", new[] { new Sprite("scroll"), new Sprite("scroll_selected") });
             Inspector.Set(menus, "avatarInfoSprite", new[] { new Sprite("info_open"), new Sprite("info_close") });
+        }
+
+        /// <summary>The body-part props that an item scroll shows behind its sprite, under path.</summary>
+        private static void SpriteProps(Transform parent, string path)
+        {
+            foreach (string prop in new[] { "PropHead", "PropTorso", "PropArms", "PropLegs", "PropFeet" })
+                Make.Sr(parent, path + prop, 0f, 0f, new Sprite(prop.ToLowerInvariant()));
         }
     }
 }

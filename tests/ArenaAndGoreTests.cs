@@ -8,8 +8,7 @@ namespace Tests
     {
         private static CharacterMaster Battle()
         {
-            Play.Start(1);
-            Play.Do("menu 1", "battle", "wait 2");
+            Play.ArcadeBattle();
             return Play.Get<CharacterMaster>("P1");
         }
 

@@ -8,8 +8,7 @@ namespace Tests
     {
         private static BattleHUD Hud()
         {
-            Play.Start(1);
-            Play.Do("menu 1", "battle", "wait 2");
+            Play.ArcadeBattle();
             Play.Get<CharacterMaster>("P1").Freeze(true);
             Play.Get<CharacterMaster>("P2").Freeze(true);
             return Object.FindObjectOfType<BattleHUD>();

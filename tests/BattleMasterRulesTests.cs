@@ -8,8 +8,7 @@ namespace Tests
     {
         private static BattleMaster Battle(out CharacterMaster p1, out CharacterMaster p2)
         {
-            Play.Start(1);
-            Play.Do("menu 1", "battle", "wait 2");
+            Play.ArcadeBattle();
             p1 = Play.Get<CharacterMaster>("P1");
             p2 = Play.Get<CharacterMaster>("P2");
             return Play.Get<BattleMaster>("BattleMaster");

@@ -12,8 +12,7 @@ namespace Tests
         // feet 0.8 + 0.1 = 9.
         private static CharacterMaster Fighter()
         {
-            Play.Start(1);
-            Play.Do("menu 1", "battle", "wait 2");
+            Play.ArcadeBattle();
             CharacterMaster p1 = Play.Get<CharacterMaster>("P1");
             CharacterStats s = p1.cStats;
             p1.cMotor.rb.velocity = Vector2.zero;

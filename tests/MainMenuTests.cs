@@ -16,9 +16,6 @@ namespace Tests
             Assert.Equal("MainMenus", Engine.CurrentScene);
         }
 
-        /// <summary>Sets the axis for one frame, then back to 0 past the menu's 0.2 s repeat timer.</summary>
-        private static void Nudge(string axis, int value) => Play.Do($"axis {axis} {value}", "wait 1", $"axis {axis} 0", "wait 15");
-
         private static void AssertCarousel(string play, string left, string right, string desc)
         {
             Assert.Equal(play, Play.Text(Menu + "MMGameModePlay/BtnText"));
@@ -32,21 +29,21 @@ namespace Tests
         {
             ToMainMenu();
             AssertCarousel("QUICK FIGHT", "ARCADE", "CAREER", QfDesc);
-            Nudge("KBH", 1); // right from the last mode wraps to the first
+            Play.Nudge("KBH", 1); // right from the last mode wraps to the first
             AssertCarousel("CAREER", "QUICK FIGHT", "ARCADE", Soon);
             Play.Sounds.Clear();
             Play.Do("press KBOK", "wait 2");
             Assert.Equal("MainMenus", Engine.CurrentScene);
             Assert.Equal(new[] { "ui_back" }, Play.Sounds);
-            Nudge("KBH", -1); // left from the first mode wraps to the last
+            Play.Nudge("KBH", -1); // left from the first mode wraps to the last
             AssertCarousel("QUICK FIGHT", "ARCADE", "CAREER", QfDesc);
 
-            Nudge("KBV", -1); // Play -> Quit
+            Play.Nudge("KBV", -1); // Play -> Quit
             Assert.False(Play.Quit);
             Play.Do("press KBOK", "wait 1");
             Assert.True(Play.Quit);
 
-            Nudge("KBV", 1); // Quit -> Play
+            Play.Nudge("KBV", 1); // Quit -> Play
             Play.Do("press KBOK", "wait 2");
             Assert.Equal("QuickFightMenus", Engine.CurrentScene);
         }

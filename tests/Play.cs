@@ -29,11 +29,21 @@ namespace Tests
             Engine.Quit += () => Quit = true;
         }
 
+        /// <summary>An arcade battle, seeded with 1 and two frames in.</summary>
+        public static void ArcadeBattle()
+        {
+            Start(1);
+            Do("menu 1", "battle", "wait 2");
+        }
+
         /// <summary>Runs host commands, one a line.</summary>
         public static void Do(params string[] lines)
         {
             foreach (string line in lines) Commands.Run(line);
         }
+
+        /// <summary>Sets the axis for one frame, then back to 0 past the menus' 0.2 s repeat timer.</summary>
+        public static void Nudge(string axis, int value) => Do($"axis {axis} {value}", "wait 1", $"axis {axis} 0", "wait 15");
 
         public static T Get<T>(string path) where T : class => Commands.Find(path)?.GetComponent<T>();
 
@@ -59,14 +69,6 @@ namespace Tests
         }
 
         /// <summary>Reads a game field by name, private ones included.</summary>
-        public static T Field<T>(object target, string field)
-        {
-            for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return (T)f.GetValue(target);
-            }
-            throw new System.ArgumentException(field);
-        }
+        public static T Field<T>(object target, string field) => (T)Inspector.Field(target, field).GetValue(target);
     }
 }

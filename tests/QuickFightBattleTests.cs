@@ -8,18 +8,16 @@ namespace Tests
         private const string Start = "QuickFightMenus/StartMenu/";
         private const string Over = "QuickFightGameMode/GameOverMenu/";
 
-        private static void Nudge(string axis, int value) => Play.Do($"axis {axis} {value}", "wait 1", $"axis {axis} 0", "wait 15");
-
         [Fact]
         public void TwoAiFightersFightToAWinnerWithPauseAndResults()
         {
             Play.Start(5);
             Play.Do("press KBOK", "wait 2", "press KBOK", "wait 2");
-            Nudge("KBV", -1); // P1 -> P1's control button
+            Play.Nudge("KBV", -1); // P1 -> P1's control button
             Play.Do("press KBOK", "wait 1"); // the keyboard leaves P1
             Assert.Equal("[Press to Join]", Play.Text(Start + "SMP1ControlBtn/BtnText"));
             Assert.Equal("[Press to Join]", Play.Text(Start + "SMP2ControlBtn/BtnText"));
-            Nudge("KBV", -1); // -> Confirm
+            Play.Nudge("KBV", -1); // -> Confirm
             Play.Do("press KBOK", "wait 2");
             Assert.Equal("QuickFightBattle", Engine.CurrentScene);
 

@@ -7,8 +7,6 @@ namespace Tests
     {
         private const string Items = "QuickFightMenus/CustomizeMenu/CMItemSelect/";
 
-        private static void Nudge(string axis, int value) => Play.Do($"axis {axis} {value}", "wait 1", $"axis {axis} 0", "wait 15");
-
         [Fact]
         public void CustomisedFighterGoesIntoGameMasterAndConfirmStartsTheFight()
         {
@@ -22,7 +20,7 @@ namespace Tests
 
             // Heads scroll across races (three each); scroll right until the race changes.
             int firstRace = edited.race;
-            for (int i = 0; i < 3 && edited.race == firstRace; i++) Nudge("KBH", 1);
+            for (int i = 0; i < 3 && edited.race == firstRace; i++) Play.Nudge("KBH", 1);
             int race = edited.race;
             Assert.NotEqual(firstRace, race);
             Assert.Equal(0, edited.head);
@@ -31,10 +29,10 @@ namespace Tests
             Assert.Equal($"STR: {im.GetStrength(race)} | END: {im.GetEndurance(race)}", Play.Text(Items + "ItemStat"));
 
             // Down to the helmets: left from the first wraps to the last.
-            Nudge("KBV", -1);
+            Play.Nudge("KBV", -1);
             Assert.Equal("HEAD ARMOR", Play.Text(Items + "ItemCategory"));
-            for (int i = 0; i < 4 && edited.helmet != 0; i++) Nudge("KBH", -1);
-            Nudge("KBH", -1);
+            for (int i = 0; i < 4 && edited.helmet != 0; i++) Play.Nudge("KBH", -1);
+            Play.Nudge("KBH", -1);
             Assert.Equal(3, edited.helmet);
             Assert.Equal("Crested Helm", Play.Text(Items + "ItemName"));
             Assert.Equal("4 / 4", Play.Text(Items + "ItemCounter"));
@@ -48,7 +46,7 @@ namespace Tests
             Assert.Equal(3, p1.helmet);
             Assert.Equal(p1.name, Play.Text("QuickFightMenus/StartMenu/SMP1Btn/CharName"));
 
-            Nudge("KBV", 1); // P1 -> Confirm
+            Play.Nudge("KBV", 1); // P1 -> Confirm
             Play.Do("press KBOK", "wait 2");
             Assert.Equal("QuickFightBattle", Engine.CurrentScene);
         }

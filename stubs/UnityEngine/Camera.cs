@@ -34,10 +34,8 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 position)
         {
-            if (orthographic)
-                return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.forward);
             Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-            return new Ray(near, near - transform.position);
+            return new Ray(near, orthographic ? transform.forward : near - transform.position);
         }
     }
 }

@@ -69,6 +69,13 @@ namespace UnityEngine
         private static IEnumerable<Collider2D> OwnColliders(Rigidbody2D rb) =>
             rb.gameObject.components.OfType<Collider2D>().Where(c => c.IsLive);
 
+        /// <summary>How far two shapes overlap along x and along y; negative where they are apart.</summary>
+        private static (float x, float y) Overlap(Collider2D a, Collider2D b)
+        {
+            Vector2 pa = a.Center, ha = a.HalfExtents, pb = b.Center, hb = b.HalfExtents;
+            return (ha.x + hb.x - Mathf.Abs(pa.x - pb.x), ha.y + hb.y - Mathf.Abs(pa.y - pb.y));
+        }
+
         private static void Collide(Rigidbody2D rb, List<Collider2D> statics)
         {
             HashSet<Collider2D> touching = new HashSet<Collider2D>();
@@ -76,9 +83,8 @@ namespace UnityEngine
             {
                 foreach (Collider2D wall in statics)
                 {
-                    Vector2 a = own.Center, ah = own.HalfExtents, b = wall.Center, bh = wall.HalfExtents;
-                    float ox = ah.x + bh.x - Mathf.Abs(a.x - b.x);
-                    float oy = ah.y + bh.y - Mathf.Abs(a.y - b.y);
+                    Vector2 a = own.Center, b = wall.Center;
+                    (float ox, float oy) = Overlap(own, wall);
                     if (ox < -0.001f || oy < -0.001f) continue;
                     touching.Add(wall);
                     if (ox <= 0 || oy <= 0) continue;
@@ -113,11 +119,9 @@ namespace UnityEngine
             {
                 foreach (Collider2D cb in OwnColliders(b))
                 {
-                    Vector2 pa = ca.Center, ha = ca.HalfExtents, pb = cb.Center, hb = cb.HalfExtents;
-                    float ox = ha.x + hb.x - Mathf.Abs(pa.x - pb.x);
-                    float oy = ha.y + hb.y - Mathf.Abs(pa.y - pb.y);
+                    (float ox, float oy) = Overlap(ca, cb);
                     if (ox <= 0 || oy <= 0) continue;
-                    float sign = pa.x < pb.x ? -1f : 1f;
+                    float sign = ca.Center.x < cb.Center.x ? -1f : 1f;
                     Vector3 p = a.transform.position;
                     p.x += ox * 0.5f * sign;
                     a.transform.position = p;
