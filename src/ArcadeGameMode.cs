@@ -111,6 +111,7 @@ public class ArcadeGameMode : MonoBehaviour {
 		enemy.EquipShield(enemy.cStats.shield);
 		enemy.EquipPants(enemy.cStats.pants);
 		enemy.EquipShoes(enemy.cStats.shoes);
+		enemy.cStats.UpdateMeleeAndArmorStats();
 
 		//give character stats to battlemaster
 		battleMaster.AssignTeamTwoGladiator(false);

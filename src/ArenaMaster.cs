@@ -74,6 +74,8 @@ public class ArenaMaster : MonoBehaviour {
 		}
 		bloodStainLevel[lastSpawnedBlood] = 0;
 		bloodStainSr[lastSpawnedBlood].sprite = bloodStainSprite[bloodStainVariation[lastSpawnedBlood]*3];
+		bloodStainColor.a = 0.7f;
+		bloodStainSr[lastSpawnedBlood].color = bloodStainColor;
 		bloodStainPos.x = _xPos + (-0.3f * _dir);
 		bloodStainPos.z = Random.Range(-0.3f, 0.3f);
 		bloodStainTr[lastSpawnedBlood].position = bloodStainPos;

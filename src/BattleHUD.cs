@@ -592,21 +592,29 @@ public class BattleHUD : MonoBehaviour {
 		/// </summary>
 		float t;
 
+		/// <summary>
+		/// Splatter effects still waiting out their half second; the camera hides when the last ends.
+		/// </summary>
+		int bloodSplatterCamCount;
+
 		private void BloodSplatterCam(Vector2 _pos)
 		{
 				bloodSplatterCam.gameObject.SetActive(true);
 				bloodSplatterCam.position = _pos;
 				bloodSplatterCamAnim.SetTrigger("on");
 				
-				// Each call starts a new coroutine; an earlier one still waiting can hide the
-				// camera before this trigger's half second has passed.
+				bloodSplatterCamCount++;
 				StartCoroutine(BloodSplatterCamEnum());
 		}
 
 		IEnumerator BloodSplatterCamEnum()
 		{
 				yield return new WaitForSeconds(0.5f);
-				bloodSplatterCam.gameObject.SetActive(false);
+				bloodSplatterCamCount--;
+				if (bloodSplatterCamCount == 0)
+				{
+						bloodSplatterCam.gameObject.SetActive(false);
+				}
 		}
 
 		/// <summary>

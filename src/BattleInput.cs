@@ -436,7 +436,7 @@ public class BattleInput : MonoBehaviour
         jumpKnob.localPosition = jumpTouchDiff;
 
         cMaster.SetPrefVelocity(jumpTouchDiff);
-        if (jumpTouchDiff.magnitude > jumpTouchTolerance)
+        if ((jumpTouchCur - jumpTouchStart).magnitude > jumpTouchTolerance)
         {
             UpdateJumpJoystickPos();
         }

@@ -85,10 +85,10 @@ public class CareerBattleMenus : MonoBehaviour {
 		        if (touch.phase == TouchPhase.Began) {
 		            hit = Physics2D.Raycast(uiCam.ScreenToWorldPoint(touch.position), Vector2.zero);
 					
-					// Only the Forward button is acted on here; the Quit transform is looked up
-					// but never checked.
 					if (menuStage == 1 && hit.transform == beBtnForward) {
 						GameMaster.instance.ToMenuScene(0, 1);
+					} else if (menuStage == 1 && hit.transform == beBtnQuit) {
+						GameMaster.instance.ToMenuScene(-1, 0);
 					}
 		        }
 		    }
@@ -214,6 +214,7 @@ public class CareerBattleMenus : MonoBehaviour {
 		enemy.EquipShield(enemy.cStats.shield);
 		enemy.EquipPants(enemy.cStats.pants);
 		enemy.EquipShoes(enemy.cStats.shoes);
+		enemy.cStats.UpdateMeleeAndArmorStats();
 		
 		battleMaster.AssignTeamTwoGladiator(false);
 		

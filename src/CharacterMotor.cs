@@ -173,6 +173,8 @@ public class CharacterMotor : MonoBehaviour {
 				}
 				//We exit the attacking state
 				ResetCurrentAction();
+				//We try a stacked attack (if any)
+				StackedAttack();
 				//We exit this block
 				return;
 			}

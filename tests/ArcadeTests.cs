@@ -15,6 +15,8 @@ namespace Tests
             Assert.Equal("ArcadeBattle", Engine.CurrentScene);
             CharacterStats player = Play.Get<CharacterStats>("P1");
             Assert.Equal(40, player.health);
+            CharacterStats enemy = Play.Get<CharacterStats>("P2");
+            Assert.Equal(ItemManager.instance.shield[enemy.shield].radius, enemy.shieldRadius); // its gear's stats are refreshed
 
             // The player has no controller and stands still: the enemy wins.
             Play.Until(() => Play.Logs.Contains("Arcade Battle Ended!"), 10800);

@@ -30,6 +30,8 @@ namespace Tests
             gm.qfP1Controller = 3; // P1 takes the keyboard in battle
             Play.Do("menu 0", "wait 2", "tap CareerMenus/CharSelect/Select", "wait 1"); // the free fighter
             Assert.Equal("CareerBattle", Engine.CurrentScene);
+            CharacterStats enemy = Play.Get<CharacterStats>("P2");
+            Assert.Equal(ItemManager.instance.shield[enemy.shield].radius, enemy.shieldRadius); // its gear's stats are refreshed
 
             // First fight: the player stands still and loses; a loss heals fully.
             gm.cPlayerStats.health = 40;
@@ -44,12 +46,17 @@ namespace Tests
             gm.cPlayerStats.health = 40;
             Play.Do("tap CareerMenus/UpgradeSelect/Select", "wait 1");
             Play.Get<CharacterStats>("P2").health = 1;
-            Play.Get<BattleAI>("P2").enabled = false;
+            BattleAI ai = Play.Get<BattleAI>("P2");
+            Play.Until(() => ai.enabled, 600); // the start of the fight hands the enemy to its AI
+            ai.enabled = false;
             Play.Do("axis KBH2 -1");
             CharacterStats player = Play.Get<CharacterStats>("P1");
             FightToResults(true, 25, 50);
             Assert.InRange(player.health, 1, 40);
             Assert.Equal(player.health + 30, gm.cPlayerStats.health); // a win heals 30
+
+            Play.Do("tap " + End + "Quit", "wait 1");
+            Assert.Equal("MainMenus", Engine.CurrentScene);
         }
     }
 }

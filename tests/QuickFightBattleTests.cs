@@ -44,5 +44,18 @@ namespace Tests
             Assert.Equal(Play.Get<CharacterStats>(winner).name + " wins!", Play.Text(Over + "WinnerText"));
             Assert.Equal("1", Play.Text(Over + winner + "Name/Wins"));
         }
+
+        [Fact]
+        public void AnActionQueuedBeforeASwingThatMissesStartsWhenTheSwingEnds()
+        {
+            Play.ArcadeBattle(); // the fighters stand apart, so the swing meets nothing
+            Play.Get<BattleAI>("P2").enabled = false;
+            CharacterMotor motor = Play.Get<CharacterMotor>("P1");
+            motor.PrepareAction(Vector2.left);
+            motor.PrepareAction(Vector2.up); // queued while prepping
+            Play.Until(() => motor.IsAttacking(), 60);
+            Play.Until(() => !motor.IsAttacking(), 60);
+            Assert.True(motor.IsPrepping(), "the queued overhead attack did not start");
+        }
     }
 }
