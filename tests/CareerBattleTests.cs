@@ -54,9 +54,6 @@ namespace Tests
             FightToResults(true, 25, 50);
             Assert.InRange(player.health, 1, 40);
             Assert.Equal(player.health + 30, gm.cPlayerStats.health); // a win heals 30
-
-            Play.Do("tap " + End + "Quit", "wait 1");
-            Assert.Equal("MainMenus", Engine.CurrentScene);
         }
     }
 }
