@@ -115,7 +115,7 @@ public class BattleHUD : MonoBehaviour {
 		{
 				tr = GetComponent<Transform>();
 				cam = GameObject.Find("Camera").GetComponent<Camera>();
-				uiCam = GameObject.Find("UICamera").GetComponent<Camera>();;
+				uiCam = GameObject.Find("UICamera").GetComponent<Camera>();
 
 				p1HealthTr = tr.Find("P1Health").GetComponent<Transform>();
 				p2HealthTr = tr.Find("P2Health").GetComponent<Transform>();

@@ -400,7 +400,6 @@ public class CharacterGore : MonoBehaviour
                 continue;
             }
 
-            // [NO_SHIELD]
             if (cMaster.GetHasShield() && !cMaster.shieldDestroyed)
             {
                 sr[i].sprite = cMaster.cSprites.GetCharacterSprite(i);

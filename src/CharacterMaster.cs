@@ -23,7 +23,6 @@ public class CharacterMaster : MonoBehaviour {
 
 	void Awake () {
 		tr=GetComponent<Transform>();
-		tr=GetComponent<Transform>();
 		cMotor=GetComponent<CharacterMotor>();
 		cStats=GetComponent<CharacterStats>();
 		cSprites=GetComponent<CharacterSprites>();

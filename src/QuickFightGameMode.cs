@@ -142,7 +142,7 @@ public class QuickFightGameMode : MonoBehaviour {
 
         // Subscribes after the start sequence begins; the handler starts the end-of-fight
         // coroutine.
-        battleMaster.quickBattleEnd += new System.Action<int>(OnQuickBattleEnd);     // Subscribe to event
+        battleMaster.quickBattleEnd += OnQuickBattleEnd;     // Subscribe to event
 
         GameMaster.instance.FadeIn(4.0f);
         // Value 2 marks this mode for the code that returns to a menu afterwards.

@@ -963,7 +963,7 @@ public class QuickFightMenus : MonoBehaviour {
 			// the sum of the three races' head counts.
 			numOption=ItemManager.instance.roman.head.Length+ItemManager.instance.gaul.head.Length+ItemManager.instance.nubian.head.Length;
 			
-			lastOption=lastOption+=_dir;
+			lastOption=lastOption+_dir;
 			// Running past the end of one race's heads moves to the first head of the next race,
 			// and before the start moves to the last head of the previous race. The order cycles
 			// Roman, Gaul, Nubian and back.
