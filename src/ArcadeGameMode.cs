@@ -118,10 +118,10 @@ public class ArcadeGameMode : MonoBehaviour {
 	}
 
 	public void OnArcadeBattleEnd(int _winner) {
-		StartCoroutine(OnArcadeBatttleEndEnum(_winner));
+		StartCoroutine(OnArcadeBattleEndEnum(_winner));
 	}
 
-	IEnumerator OnArcadeBatttleEndEnum(int _winner) {
+	IEnumerator OnArcadeBattleEndEnum(int _winner) {
 		battleCam.RestCamera();
 		// Saves the player's health before the slow motion starts. The recovery below then builds
 		// on this value.

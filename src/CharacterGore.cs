@@ -241,15 +241,15 @@ public class CharacterGore : MonoBehaviour
             ragdollWeapon.rotation = cWeapon.rotation;
             ragdollDroppable[0].enabled = true;
             ragdollDroppable[1].enabled = true;
-            Vector3 vector3 = Vector3.zero;
+            Vector3 tipPos = Vector3.zero;
             // The ragdoll weapon tip sits at the weapon's range along local y. Weapon type 2 also
             // shifts it 0.1 to the left.
-            vector3.y = cMaster.cStats.range;
+            tipPos.y = cMaster.cStats.range;
             if (cMaster.cStats.weaponType == 2)
             {
-                vector3.x = -0.1f;
+                tipPos.x = -0.1f;
             }
-            ragdollWeaponTip.localPosition = vector3;
+            ragdollWeaponTip.localPosition = tipPos;
             // Unlike the live weapon, the ragdoll always gets a sprite, even at weapon gore level
             // 0.
             ragdollWeaponGore.sprite = GetWeaponGoreSprite();

@@ -456,28 +456,28 @@ public class MainMenus : MonoBehaviour
             else if (mmGameModeSelected < 0)
                 mmGameModeSelected = mmGameModeName.Length - 1;
 
-            // The left slot shows the next mode and the right slot the previous one. With 3 modes
-            // and selection 0: left shows 1, right shows 2.
-            int _leftGameMode = mmGameModeSelected + 1;
-            int _rightGameMode = mmGameModeSelected - 1;
+            // The right slot shows the next mode and the left slot the previous one. With 3 modes
+            // and selection 0: right shows 1, left shows 2.
+            int _nextGameMode = mmGameModeSelected + 1;
+            int _prevGameMode = mmGameModeSelected - 1;
 
-            if (_leftGameMode > mmGameModeName.Length - 1)
-                _leftGameMode = 0;
-            else if (_leftGameMode < 0)
-                _leftGameMode = mmGameModeName.Length - 1;
-            if (_rightGameMode > mmGameModeName.Length - 1)
-                _rightGameMode = 0;
-            else if (_rightGameMode < 0)
-                _rightGameMode = mmGameModeName.Length - 1;
+            if (_nextGameMode > mmGameModeName.Length - 1)
+                _nextGameMode = 0;
+            else if (_nextGameMode < 0)
+                _nextGameMode = mmGameModeName.Length - 1;
+            if (_prevGameMode > mmGameModeName.Length - 1)
+                _prevGameMode = 0;
+            else if (_prevGameMode < 0)
+                _prevGameMode = mmGameModeName.Length - 1;
 
             mmGameModeBtnText[0].text = mmGameModeName[mmGameModeSelected];
             mmGameModeBtnIconSr[0].sprite = mmGameModeIconSprite[mmGameModeSelected];
 
-            mmGameModeBtnText[1].text = mmGameModeName[_rightGameMode];
-            mmGameModeBtnIconSr[1].sprite = mmGameModeIconSprite[_rightGameMode];
+            mmGameModeBtnText[1].text = mmGameModeName[_prevGameMode];
+            mmGameModeBtnIconSr[1].sprite = mmGameModeIconSprite[_prevGameMode];
 
-            mmGameModeBtnText[2].text = mmGameModeName[_leftGameMode];
-            mmGameModeBtnIconSr[2].sprite = mmGameModeIconSprite[_leftGameMode];
+            mmGameModeBtnText[2].text = mmGameModeName[_nextGameMode];
+            mmGameModeBtnIconSr[2].sprite = mmGameModeIconSprite[_nextGameMode];
 
             mmGameModeDescText.text = mmGameModeDesc[mmGameModeSelected];
         }
@@ -498,26 +498,26 @@ public class MainMenus : MonoBehaviour
             else if (mmGameModeSelected < 0)
                 mmGameModeSelected = mmGameModeName.Length - 1;
 
-            int _leftGameMode = mmGameModeSelected + 1;
-            int _rightGameMode = mmGameModeSelected - 1;
+            int _nextGameMode = mmGameModeSelected + 1;
+            int _prevGameMode = mmGameModeSelected - 1;
 
-            if (_leftGameMode > mmGameModeName.Length - 1)
-                _leftGameMode = 0;
-            else if (_leftGameMode < 0)
-                _leftGameMode = mmGameModeName.Length - 1;
-            if (_rightGameMode > mmGameModeName.Length - 1)
-                _rightGameMode = 0;
-            else if (_rightGameMode < 0)
-                _rightGameMode = mmGameModeName.Length - 1;
+            if (_nextGameMode > mmGameModeName.Length - 1)
+                _nextGameMode = 0;
+            else if (_nextGameMode < 0)
+                _nextGameMode = mmGameModeName.Length - 1;
+            if (_prevGameMode > mmGameModeName.Length - 1)
+                _prevGameMode = 0;
+            else if (_prevGameMode < 0)
+                _prevGameMode = mmGameModeName.Length - 1;
 
             mmGameModeBtnText[0].text = mmGameModeName[mmGameModeSelected];
             mmGameModeBtnIconSr[0].sprite = mmGameModeIconSprite[mmGameModeSelected];
 
-            mmGameModeBtnText[1].text = mmGameModeName[_rightGameMode];
-            mmGameModeBtnIconSr[1].sprite = mmGameModeIconSprite[_rightGameMode];
+            mmGameModeBtnText[1].text = mmGameModeName[_prevGameMode];
+            mmGameModeBtnIconSr[1].sprite = mmGameModeIconSprite[_prevGameMode];
 
-            mmGameModeBtnText[2].text = mmGameModeName[_leftGameMode];
-            mmGameModeBtnIconSr[2].sprite = mmGameModeIconSprite[_leftGameMode];
+            mmGameModeBtnText[2].text = mmGameModeName[_nextGameMode];
+            mmGameModeBtnIconSr[2].sprite = mmGameModeIconSprite[_nextGameMode];
 
             mmGameModeDescText.text = mmGameModeDesc[mmGameModeSelected];
         }
