@@ -41,11 +41,11 @@ public class BattleInput : MonoBehaviour
     /// </summary>
     private float jumpTouchTolerance = 0.3f;
     private float jumpTimer;
-    private int jumpID = -1;
     /// <summary>
     /// jumpID is -1 when no jump input is active. Touch stores a finger id here; stick and keyboard
     /// input store 0.
     /// </summary>
+    private int jumpID = -1;
     private float jumpTime = 0.35f;
     private Ray jumpTouchRay;
     private Vector2 jumpTouchStart;
