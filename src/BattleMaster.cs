@@ -196,7 +196,7 @@ public class BattleMaster : MonoBehaviour
         if(cOne.lastHitType > 0)
         {
             battleHUD.SetP1Health(cOne.cStats.health, cOne.lastHitType, cOne.lastDmgTaken);
-            battleHUD.Vignette(true, 1, cOne.IsPlayer(), cOne.cStats.health);
+            battleHUD.Vignette(true, Players.P1, cOne.IsPlayer(), cOne.cStats.health);
         }
         
         EZCameraShake.CameraShaker.Instance.ShakeOnce(2f, 2f, 0f, 2f);
@@ -227,7 +227,7 @@ public class BattleMaster : MonoBehaviour
         if (cTwo.lastHitType > 0)
         {
             battleHUD.SetP2Health(cTwo.cStats.health, cTwo.lastHitType, cTwo.lastDmgTaken);
-            battleHUD.Vignette(true, 2, cTwo.IsPlayer(), cTwo.cStats.health);
+            battleHUD.Vignette(true, Players.P2, cTwo.IsPlayer(), cTwo.cStats.health);
         }
 
         EZCameraShake.CameraShaker.Instance.ShakeOnce(2f, 2f, 0f, 2f);

@@ -32,7 +32,7 @@ public class Intro : MonoBehaviour {
 
     private void LoadGame() {
 
-        SoundManager.instance.UISound( 0 );
+        SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
         // Requires the persistent GameMaster and SoundManager to already exist, so this scene must
         // load after the scene that creates them.
         GameMaster.instance.ToMenuScene( -1 );

@@ -298,7 +298,7 @@ public class MainMenus : MonoBehaviour
         DeselectButton();
         if (curSubMenu == 0) // MainMenu
         {
-            SoundManager.instance.UISound(4);
+            SoundManager.instance.UISound((int)SoundManager.UISfx.Move);
 
             mmBtnSelected = _btn;
 
@@ -309,11 +309,11 @@ public class MainMenus : MonoBehaviour
         }
         else if (curSubMenu == 1) // StoreMenu
         {
-            SoundManager.instance.UISound(4);
+            SoundManager.instance.UISound((int)SoundManager.UISfx.Move);
         }
         else if (curSubMenu == 2) // OptionsMenu
         {
-            SoundManager.instance.UISound(4);
+            SoundManager.instance.UISound((int)SoundManager.UISfx.Move);
 
             omBtnSelected = _btn;
 
@@ -356,34 +356,34 @@ public class MainMenus : MonoBehaviour
                 {
                     // Only game mode 2 starts; other modes get the back sound as a refusal.
                     GameMaster.instance.ToMenuScene(mmGameModeSelected, 0);
-                    SoundManager.instance.UISound(0);
+                    SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
                 }
                 else
-                    SoundManager.instance.UISound(1);
+                    SoundManager.instance.UISound((int)SoundManager.UISfx.Back);
             }
             else if (mmBtnSelected == 1) // Website
             {
-                SoundManager.instance.UISound(0);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
             }
             else if (mmBtnSelected == 2) // Twitter
             {
-                SoundManager.instance.UISound(0);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
             }
             else if (mmBtnSelected == 3) // Store
             {
                 ToSubMenu(1);
-                SoundManager.instance.UISound(0);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
             }
             else if (mmBtnSelected == 4) // Options
             {
                 ToSubMenu(2);
-                SoundManager.instance.UISound(0);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
             }
             else if (mmBtnSelected == 5) // Quit
             {
                 // Quit returns at once in the editor, so the sound after it still plays there.
                 Application.Quit();
-                SoundManager.instance.UISound(1);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Back);
             }
         }
         else if (curSubMenu == 1)
@@ -394,19 +394,19 @@ public class MainMenus : MonoBehaviour
             if (omBtnSelected < omOptionBtn.Length)
             {
                 ChangeOption(omBtnSelected);
-                SoundManager.instance.UISound(0);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
             }
             else if (omBtnSelected == omOptionBtn.Length)
             {
                 ToSubMenu(0);
-                SoundManager.instance.UISound(0);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
             }
         }
     }
 
     private void BackButton()
     {
-        SoundManager.instance.UISound(1);
+        SoundManager.instance.UISound((int)SoundManager.UISfx.Back);
 
         if (curSubMenu == 0)
         {
@@ -444,7 +444,7 @@ public class MainMenus : MonoBehaviour
     {
         if (curSubMenu == 0)
         {
-            SoundManager.instance.UISound(3);
+            SoundManager.instance.UISound((int)SoundManager.UISfx.MoreOption);
 
             if (_dir == 0)
                 mmGameModeSelected--;

@@ -662,7 +662,7 @@ public class QuickFightGameMode : MonoBehaviour {
         DeselectButton();
 
         if (menuStage == 1) {
-            SoundManager.instance.UISound(4);
+            SoundManager.instance.UISound((int)SoundManager.UISfx.Move);
             goBtnSelected = _btn;
             if (goBtnSelected ==0) {
                 goBtnSr[0].color = selClr;
@@ -671,7 +671,7 @@ public class QuickFightGameMode : MonoBehaviour {
                 goBtnSr[1].color = selClr;
             }
         } else if (menuStage == 2) {
-            SoundManager.instance.UISound(4);
+            SoundManager.instance.UISound((int)SoundManager.UISfx.Move);
             pmBtnSelected = _btn;
             for (int i = 0; i < pmBtn.Length; i++) {
                 if (pmBtnSelected == i) {
@@ -707,32 +707,32 @@ public class QuickFightGameMode : MonoBehaviour {
         if (menuStage == 1) {
             if(goBtnSelected == 0) {
                 RestartBattle();
-                SoundManager.instance.UISound(0);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
             }
             if (goBtnSelected == 1) {
                 GameMaster.instance.ToMenuScene(2, 0);
-                SoundManager.instance.UISound(1);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Back);
             }
             
         } else if (menuStage == 2) {
             if(pmBtnSelected == 0) {    // Resume
                 ResumeBattle();
-                SoundManager.instance.UISound(0);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
             }
             if (pmBtnSelected == 1) {   // Back
                 // Time is restored before leaving the scene, since the pause set it to 0.
                 Time.timeScale = 1.0f;
                 GameMaster.instance.ToMenuScene(2, 0);
-                SoundManager.instance.UISound(1);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Back);
             }
             if (pmBtnSelected == 2) {   // Restart
                 Time.timeScale = 1.0f;
                 RestartBattle();
-                SoundManager.instance.UISound(0);
+                SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
             }
         } else if (menuStage == 3) {
             ClosePreFightMenu();
-            SoundManager.instance.UISound(0);
+            SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
         }
     }
 
@@ -741,7 +741,7 @@ public class QuickFightGameMode : MonoBehaviour {
     /// resumes and in the tutorial it starts the fight.
     /// </summary>
     private void BackButton() {
-        SoundManager.instance.UISound(1);
+        SoundManager.instance.UISound((int)SoundManager.UISfx.Back);
         if (menuStage == 0) {
             PauseBattle();
         } else if (menuStage == 1) {
@@ -751,7 +751,7 @@ public class QuickFightGameMode : MonoBehaviour {
         } else if (menuStage == 3) {
             ClosePreFightMenu();
             // Closing the tutorial this way plays the back sound a second time.
-            SoundManager.instance.UISound(1);
+            SoundManager.instance.UISound((int)SoundManager.UISfx.Back);
         }
     }
 }

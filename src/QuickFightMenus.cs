@@ -228,10 +228,10 @@ public class QuickFightMenus : MonoBehaviour {
 	/// </summary>
 	private void Start(){
 		// Index 1 is the P1 fighter button in smBtnSr, so the cursor starts on player one.
-		smBtnSelected=1;
+		smBtnSelected=(int)UIManager.BtnSel.P1;
 		smBtnSr[smBtnSelected].color=selClr;
 		
-		cmBtnSelected=0;//start off on the characters tab
+		cmBtnSelected=(int)UIManager.CmcBtnSel.Character;//start off on the characters tab
 		cmBtnSr[cmBtnSelected].color=selClr;
 		
 		// If either player already has a controller from an earlier visit, that assignment is kept
@@ -248,7 +248,7 @@ public class QuickFightMenus : MonoBehaviour {
 			SetQFControls(2,0);
 		}
 		
-		curSubMenu=0;
+		curSubMenu=(int)UIManager.Menu.Start;
 		// All submenus are stacked at the same origin and only the current one is left active.
 		for(int i=0;i<subMenu.Length;i++){
 			subMenu[i].transform.localPosition=Vector2.zero;
@@ -259,8 +259,8 @@ public class QuickFightMenus : MonoBehaviour {
 		// A stored player one name with no characters means no fighters were saved yet, so both
 		// get random ones. Otherwise the saved fighters are shown.
 		if(GameMaster.instance.qfP1Stats.name.Length==0){
-			RandomizePlayer(1);
-			RandomizePlayer(2);
+			RandomizePlayer((int)UIManager.PlSel.P1);
+			RandomizePlayer((int)UIManager.PlSel.P2);
 		}
 		else{
 			LoadCurrentPlayers();
@@ -684,11 +684,11 @@ public class QuickFightMenus : MonoBehaviour {
 	private void AcceptButton(){
 		if(curSubMenu==(int)UIManager.Menu.Start){
 			if(smBtnSelected==(int)UIManager.BtnSel.P2){
-				ToSubMenu((int)UIManager.Menu.Customize,2);
+				ToSubMenu((int)UIManager.Menu.Customize,(int)UIManager.PlSel.P2);
 				SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
 			}
 			else if(smBtnSelected==(int)UIManager.BtnSel.P1){
-				ToSubMenu((int)UIManager.Menu.Customize,1);
+				ToSubMenu((int)UIManager.Menu.Customize,(int)UIManager.PlSel.P1);
 				SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
 			}
 			else if(smBtnSelected==(int)UIManager.BtnSel.P2Control){
@@ -721,11 +721,11 @@ public class QuickFightMenus : MonoBehaviour {
 				SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
 			}
 			else if(cmBtnSelected==(int)UIManager.CmcBtnSel.Confirm){
-				ToSubMenu((int)UIManager.Menu.Start,1);
+				ToSubMenu((int)UIManager.Menu.Start,(int)UIManager.PlSel.P1);
 				SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
 			}
 			else if(cmBtnSelected==(int)UIManager.CmcBtnSel.Randomize){
-				RandomizePlayer(0);
+				RandomizePlayer((int)UIManager.PlSel.None);
 				SoundManager.instance.UISound((int)SoundManager.UISfx.Confirm);
 			}
 		}
@@ -740,10 +740,10 @@ public class QuickFightMenus : MonoBehaviour {
 			GameMaster.instance.ToMenuScene((int)UIManager.Menu.Main,0);
 		}
 		else if(curSubMenu==(int)UIManager.Menu.Settings){
-			ToSubMenu((int)UIManager.Menu.Start,1);
+			ToSubMenu((int)UIManager.Menu.Start,(int)UIManager.PlSel.P1);
 		}
 		else if(curSubMenu==(int)UIManager.Menu.Customize){
-			ToSubMenu((int)UIManager.Menu.Start,1);
+			ToSubMenu((int)UIManager.Menu.Start,(int)UIManager.PlSel.P1);
 		}
 	}
 	/// <summary>
@@ -758,14 +758,14 @@ public class QuickFightMenus : MonoBehaviour {
 			if(curSubMenu==(int)UIManager.Menu.Customize){
 				// Leaving the customize menu copies the edited fighter to the start menu preview
 				// and then into GameMaster, which carries the quick fight fighters across scenes.
-				if(cmEditingPlayer==1){					
+				if(cmEditingPlayer==(int)UIManager.PlSel.P1){					
 					smP1Stats.PasteCharacterStats(cmCharacterStats);
 					smP1Sprites.UpdateAllSprites();
 					smP1Name.text=smP1Stats.name;
 					
 					GameMaster.instance.qfP1Stats.PasteCharacterStats(smP1Stats);			
 				}
-				else if(cmEditingPlayer==2){
+				else if(cmEditingPlayer==(int)UIManager.PlSel.P2){
 					smP2Stats.PasteCharacterStats(cmCharacterStats);
 					smP2Sprites.UpdateAllSprites();
 					smP2Name.text=smP2Stats.name;
@@ -785,7 +785,7 @@ public class QuickFightMenus : MonoBehaviour {
 			// Player one is edited with the fighter on the right and the item list on the left.
 			// Player two mirrors this layout and flips the tabs and fighter with an x scale of -1.
 			if(_plSel==(int)UIManager.PlSel.P1){
-				cmEditingPlayer=1;
+				cmEditingPlayer=(int)UIManager.PlSel.P1;
 				Vector3 pos=cmPlayer.position;
 				pos.x=1.5f;
 				cmPlayer.position=pos;
@@ -805,7 +805,7 @@ public class QuickFightMenus : MonoBehaviour {
 				cmCharacterSprites.UpdateAllSprites();
 				cmCharName.text=cmCharacterStats.name;
 			}
-			else if(_plSel==2){
+			else if(_plSel==(int)UIManager.PlSel.P2){
 				cmEditingPlayer=(int)UIManager.PlSel.P2;
 				Vector3 pos=cmPlayer.position;
 				pos.x=-1.5f;
