@@ -706,8 +706,8 @@ public class CareerMenus : MonoBehaviour
         // Input of exactly _width characters or fewer comes back unchanged.
         if (_string.Length > _width) {
             // If the character at the cut is not a space, a hyphen is added because the cut splits
-            // a word. For example "Longswordsman" at width 11 becomes "Longsworsdsm" broken as
-            // "Longswordsm-" then "an". Only one break is ever made, so a very long name can still
+            // a word. For example "Longswordsman" at width 11 is broken as "Longswordsm-" then
+            // "an". Only one break is ever made, so a very long name can still
             // overflow the second line.
             if (_string[_width] != ' ') {
                 _string = _string.Insert(_width, "-\n");
